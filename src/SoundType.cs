@@ -1,0 +1,51 @@
+/// <summary>
+/// Values are explicit, so entries must not be renumbered if they are stored or set up by number.
+/// </summary>
+public enum SoundType {
+    MissleCollision=0,
+    Laser=1,
+    TreeExploding=2,
+    ChangeWeapon=3,
+    EnterWater=4,
+    FighterJet=5,
+    FlameTrower=6,
+    Helicopter=7,
+    MissleHitBuilding=8,
+    MissleShoot=9,
+    PickUpHealth=10,
+    VehicleExploding=11,
+    RobotStart=12,
+    SmashSoldier=13,
+    Shotgun=14,
+    TankStart=15,
+    TankEngine=16,
+    Alien=17,
+    LoopCunting=18,
+    EndCounting=19,
+    StartCount=20,
+    Quadbike=21,
+    SoldierYelling=22,
+    JungleMusic=23,
+    CityMusic=24,
+    DesertMusic=25,
+    MarsMusic=26,
+    MenuMusic=27,
+    SnowMusic=28,
+    SpaceMusic=29,
+    WarzoneMusic=30,
+    ButtonClick=31,
+    CutScene=32,
+    HealthPickUp=33,
+    HelicopterShoot=34,
+    QuadbikeShoot=35,
+    StartLevel=36,
+    ObjectExploding=37,
+    SoldierCommand=38,
+    Lose=39,
+    Win=40,
+    TankExploding=41,
+    /// <summary>
+    /// None is last here, unlike the other enums where it is first.
+    /// </summary>
+    None=42
+}
