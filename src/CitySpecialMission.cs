@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using torvazo.builder;
 
 public class CitySpecialMission : ISpecialMissionController
 {

@@ -1,12 +1,7 @@
 using UnityEngine;
-using default_game;
-using com.torvazo.game.messages;
 using System;
-using com.torvazo.game.message;
-using com.torvazo.game.controller;
 using com.torvazo.game.units.tanks;
 using com.torvazo.domain.level;
-using torvazo.settings;
 
 [RequireComponent(typeof(GameFactory))]
 [RequireComponent(typeof(GameView))]

@@ -1,9 +1,7 @@
 using UnityEngine;
-using default_game;
 using com.torvazo.domain.level;
 using com.torvazo.game.camera;
 using com.torvazo.game.field;
-using com.torvazo.game.units.enemies.types;
 
 /// <summary>
 /// The facade gives static access to the session that is currently running.

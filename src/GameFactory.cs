@@ -1,5 +1,4 @@
 using UnityEngine;
-using default_game;
 
 public class GameFactory : BaseBehaviour {
     public GameFactory() {

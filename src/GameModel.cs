@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using default_game;
 
 /// <summary>
 /// The model holds the state of one session. Score changes are published through EventPointChange.

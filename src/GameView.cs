@@ -1,5 +1,4 @@
 using UnityEngine;
-using default_game;
 using com.torvazo.game.field;
 using com.torvazo.game.ui;
 

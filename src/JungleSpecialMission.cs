@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using torvazo.builder;
 
 public class JungleSpecialMission : ISpecialMissionController
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using com.torvazo.game.units.enemies.movement.vehicle;
-using com.torvazo.game.units.enemies.types;
 
 public class LimoTargerSelect : MonoBehaviour {
 

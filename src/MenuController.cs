@@ -84,6 +84,9 @@ public class MenuController : TouchBehaviour {
     /// shown.
     /// </summary>
     public override void Start () {
+        // The saved progress, or the starting table before any level was finished.
+        string progressPath = Application.persistentDataPath + "/ProgressGame.txt";
+        ProgressInfo.instance.Parse(PListManager.ParsePlist(System.IO.File.Exists(progressPath) ? System.IO.File.ReadAllText(progressPath) : ((TextAsset)Resources.Load("progress")).text));
         AddMobController.Instance.CreateTopCenterBanner();
 		SoundController.instance.Play(SoundType.MenuMusic);
 		SetAchievmentStars();

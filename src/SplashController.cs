@@ -10,6 +10,7 @@ public class SplashController : MonoBehaviour {
 
     void Start()
     {
+        AvatarInformation.instance.ParseInformation(PListManager.ParsePlist(((TextAsset)Resources.Load("avatarInfo")).text));
         Loader.Load("Menu");    
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.torvazo.domain.level.elements.tanks;
 using com.torvazo.domain.units;
 using com.torvazo.domain.units.tanks;
 

@@ -7,9 +7,6 @@ using com.torvazo.domain.level.elements.enemies;
 using com.torvazo.domain.level.elements;
 using com.torvazo.game.field.obstacles;
 using com.torvazo.game.field.enemies;
-using com.torvazo.game.collisions;
-using com.torvazo.game.physics;
-using com.torvazo.game.data;
 namespace com.torvazo.game.field {
 	
 	/// <summary>

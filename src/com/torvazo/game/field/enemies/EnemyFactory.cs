@@ -1,9 +1,5 @@
 using UnityEngine;
 using com.torvazo.domain.level.elements.enemies;
-using com.torvazo.game.field.weapons;
-using com.torvazo.server;
-using com.torvazo.game.commands;
-using com.torvazo.game.server;
 
 namespace com.torvazo.game.field.enemies {
 	/// <summary>
