@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A touch that begins on the joystick's half of the screen is the stick: while it is held the
-/// direction from where it began is raised, and its lift too. A touch that begins on the other half
-/// fires at its screen point while it is held.
+/// A touch that begins in the joystick's region, the lower quarter of the screen on its side, is the
+/// stick: while it is held the direction from where it began is raised, and its lift too. A touch
+/// that begins anywhere else fires at its screen point while it is held.
 /// </summary>
 public class VirtualJoystickRegion : MonoBehaviour
 {
@@ -25,7 +25,8 @@ public class VirtualJoystickRegion : MonoBehaviour
     {
         foreach (Touch touch in Input.touches)
         {
-            if (touch.phase == TouchPhase.Began && (touch.position.x < Screen.width / 2f) != _right)
+            if (touch.phase == TouchPhase.Began && touch.position.y < Screen.height / 2f
+                && (_right ? touch.position.x > Screen.width * 0.75f : touch.position.x < Screen.width * 0.25f))
             {
                 _stickTouches[touch.fingerId] = touch.position;
             }

@@ -15,15 +15,21 @@ public sealed class Session : IDisposable
     readonly TextWriter console = Console.Out;
     public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>A new session; without start, files can be put into DataPath before Begin.</summary>
     public Session(bool start = true)
     {
         Environment.SetEnvironmentVariable("GAME_DATA", DataPath);
+        Console.SetOut(output);
+        if (start) Begin();
+    }
+
+    public void Begin()
+    {
         Engine.Reset();
         ResetStatic(typeof(GameFacade), "_globalValues", null);
         ResetStatic(typeof(AchievmentController), "_instance", Activator.CreateInstance(typeof(AchievmentController), true));
         ResetStatic(typeof(torvazo.controllers.SpecialMission.WarZoneSpecialMission), "_instance", null);
-        Console.SetOut(output);
-        if (start) Program.Start();
+        Program.Start();
     }
 
     static void ResetStatic(Type type, string field, object value)
