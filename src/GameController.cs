@@ -360,8 +360,8 @@ public class GameController : BaseBehaviour {
                 CitySpecialMission.Instance.Reset();
                 break;
             case LevelType.eWarZone:
-                // The WarZone mission is assigned without a Reset call.
                 _specialMission = torvazo.controllers.SpecialMission.WarZoneSpecialMission.Instance;
+                torvazo.controllers.SpecialMission.WarZoneSpecialMission.Instance.Reset();
                 break;
             case LevelType.eSpace:
                 _specialMission = SpaceSpecialMission.Instance;

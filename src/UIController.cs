@@ -112,6 +112,7 @@ public class UIController : MonoBehaviour
         _bossAvatar.sharedMaterial.mainTexture = LoadAvatar("bad_" + globalValues.bossIndex);
         _playerAvatar.sharedMaterial.mainTexture = LoadAvatar("good_" + globalValues.avatarIndex);
         _playerMotoText.text = AvatarInformation.instance.avatarInfoGood[globalValues.avatarIndex].moto;
+        _bossMotoText.text = AvatarInformation.instance.avatarInfoBad[globalValues.bossIndex].moto;
         _bossState = BossState.Active;
         
         // Mars level 3 also shows the preceding bosses; entry i uses bossIndex - i - 1, so with

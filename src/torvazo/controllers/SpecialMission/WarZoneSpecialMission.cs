@@ -42,12 +42,12 @@ namespace torvazo.controllers.SpecialMission
 		}
 
 		/// <summary>
-		/// Only the flag is cleared, and _truckCount keeps its value for later use of this
-		/// instance.
+		/// Clears the flag and the truck count, so a restarted level counts its own trucks.
 		/// </summary>
 		public void Reset()
 		{
 			this._completeMission = false;
+			_truckCount = 0;
 		}
 
 		public bool CompleteSpecialLevel()
