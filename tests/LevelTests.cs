@@ -4,6 +4,7 @@ using UnityEngine;
 using Xunit;
 using com.torvazo.domain.units.weapons;
 using com.torvazo.game.units.bullets;
+using com.torvazo.domain.level.elements.enemies;
 
 public class LevelTests
 {
@@ -161,6 +162,42 @@ public class LevelTests
             game.Run("tap Options Continue", "wait 0.5");
             Assert.False(Session.Active("PauseMenu"));
             Assert.True(Play.Tank.transform.position.y > tank.y);
+        }
+    }
+
+    [Theory]
+    [InlineData(EnemyType.eSoldier)]
+    [InlineData(EnemyType.eStandSold)]
+    [InlineData(EnemyType.eQuadbike)]
+    [InlineData(EnemyType.eMountedCannon)]
+    [InlineData(EnemyType.eRobot)]
+    [InlineData(EnemyType.eHelicopter)]
+    [InlineData(EnemyType.eStandHeli)]
+    [InlineData(EnemyType.eTank1)]
+    [InlineData(EnemyType.eTank2)]
+    [InlineData(EnemyType.eTank3)]
+    [InlineData(EnemyType.eTank4)]
+    [InlineData(EnemyType.eTank5)]
+    [InlineData(EnemyType.eTank6)]
+    [InlineData(EnemyType.eTank7)]
+    [InlineData(EnemyType.eTank8)]
+    [InlineData(EnemyType.eTank9)]
+    [InlineData(EnemyType.eAlien)]
+    [InlineData(EnemyType.eJet)]
+    public void EveryEnemyKindWakesAndHurtsTheTank(EnemyType type)
+    {
+        using (Session game = new Session())
+        {
+            game.StartLevel("Jungle", 2);
+            GameObject enemy = com.torvazo.game.field.enemies.EnemyFactory.instance.GetEnemy(type);
+            enemy.transform.position = Play.Tank.transform.position + new Vector3(0.4f, 0.9f, -0.1f);
+            for (int i = 0; i < 900 && Play.Tank != null && Play.Tank.health == 10; i++) game.Run("step");
+            Assert.True(Play.Tank == null || Play.Tank.health < 10);
+            EnemyVehicleBehaviour vehicle = enemy.GetComponentInChildren<EnemyVehicleBehaviour>();
+            if (vehicle != null && !(vehicle is EnemyStandHeliBehaviour)) Assert.False(vehicle.Model.sleep);
+            if (type == EnemyType.eSoldier) Assert.Contains(Engine.SceneObjects(), go => go.name == "HitAnimation(Clone)" && go.activeSelf);
+            if (type == EnemyType.eHelicopter) Assert.Contains("[speaker] Helicopter volume 0.5", game.Output);
+            if (type == EnemyType.eJet) Assert.Equal(1, PlayerPrefs.GetInt("Top Gun"));
         }
     }
 }
