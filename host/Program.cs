@@ -60,8 +60,9 @@ public static class Program
                 Input.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                 break;
             case "show":
-                GameObject root = words.Length > 1 ? GameObject.Find(words[1]) : null;
-                if (words.Length > 1 && root == null) Console.WriteLine("no active object " + words[1]);
+                string name = string.Join(" ", words.Skip(1));
+                GameObject root = name.Length > 0 ? GameObject.Find(name) : null;
+                if (name.Length > 0 && root == null) Console.WriteLine("no active object " + name);
                 foreach (GameObject go in root != null ? new[] { root } : Engine.Roots().Where(r => r.activeSelf).ToArray()) Show(go, "");
                 break;
             default:
