@@ -28,7 +28,6 @@ public class tk2dBaseSprite : MonoBehaviour
     public Vector3 scale = Vector3.one;
 
     internal Vector3 size { get { return Collection == null ? new Vector3(1, 1, 0) : new Vector3(Collection.spriteSize.x, Collection.spriteSize.y, 0); } }
-    public string CurrentSpriteName { get { return Collection == null || spriteId < 0 || spriteId >= Collection.spriteNames.Count ? "" : Collection.spriteNames[spriteId]; } }
 
     public int GetSpriteIdByName(string name) { return Collection == null ? 0 : Collection.GetSpriteIdByName(name); }
     public void SetSprite(string name) { spriteId = GetSpriteIdByName(name); }

@@ -105,13 +105,11 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool isPlaying { get; private set; }
         public void Play()
         {
-            isPlaying = true;
             Console.WriteLine("[speaker] " + (clip == null ? "(no clip)" : clip.name) + " volume " + volume.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 
     /// <summary>Plays for its duration of scaled time, or until stopped.</summary>
@@ -129,9 +127,8 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public enum LightType { Spot, Directional, Point }

@@ -221,7 +221,6 @@ namespace UnityEngine
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
         float worldAngle { get { return localEuler.z + (parentTransform == null ? 0 : parentTransform.worldAngle); } }
         public Quaternion rotation { get { return Quaternion.Euler(0, 0, worldAngle); } }
-        public Vector3 eulerAngles { get { return new Vector3(0, 0, Wrap(worldAngle)); } }
         public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
         public Vector3 position
         {

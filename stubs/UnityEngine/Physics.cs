@@ -31,7 +31,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity;
+        public bool isKinematic;
     }
 
     public static class LayerMask
