@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The boss's tank: seeing the player starts the boss fight with its intro screen; its destruction
-/// shows the boss-lose screen and counts toward the boss medals.
+/// shows the boss-lose screen.
 /// </summary>
 public class EnemyBossBehaviour : EnemyTankBehaviour
 {
@@ -17,7 +17,6 @@ public class EnemyBossBehaviour : EnemyTankBehaviour
     public override void destroy()
     {
         GameFacade.instance.gameController.ShowMotoBossLose();
-        AchievmentController.instance.AddAchievmentProgress(AchievmentType.Boss, 1);
         base.destroy();
     }
 }

@@ -302,6 +302,7 @@ public class GameController : BaseBehaviour {
             // The boss tank is granted through the currentTank setter, which only ever raises the
             // saved value.
             GameFacade.globalValues.currentTank = GameFacade.globalValues.bossIndex;
+            AchievmentController.instance.SetAchievment(AchievmentType.Boss, GameFacade.globalValues.currentTank);
         }
         _winLevel = true;
         model.finishLevel = true;

@@ -25,15 +25,7 @@ public class GlobalValues : IDealloc
 
     private int _avatarIndex = 1;
 
-    /// <summary>
-    /// Kept in PlayerPrefs like the sound switches: 1 means right-hand controls, so a missing key
-    /// reads as left.
-    /// </summary>
-    public bool leftControll
-    {
-        get { return PlayerPrefs.GetInt("RightControll") != 1; }
-        set { PlayerPrefs.SetInt("RightControll", value ? 0 : 1); }
-    }
+    public bool leftControll = true;
 
     public bool FirstPlayLevel = true;
 

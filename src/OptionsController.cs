@@ -153,11 +153,13 @@ public class OptionsController : MonoBehaviour
     public void VibrationOn()
     {
         GameFacade.globalValues.vibration = true;
+        FlurryEventController.Instance.VibrationPressedPosted(true);
     }
     
     public void VibrationOff()
     {
         GameFacade.globalValues.vibration = false;
+        FlurryEventController.Instance.VibrationPressedPosted(false);
     }
     
     //PauseMenu =============================

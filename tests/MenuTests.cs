@@ -82,7 +82,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void OptionsAreKeptAcrossRuns()
+    public void OptionsAreKeptAcrossRunsAndControlsForTheRun()
     {
         string data;
         using (Session game = new Session())
@@ -91,9 +91,14 @@ public class MenuTests
             Assert.True(Session.Find<tk2dUICheckBoxControl>("Options/musicToggle").IsOn);
             string output = game.Run("tap Options MusicOff", "tap Options SoundOff", "tap Options VibrationOff", "tap Options ChooseRightControlBtn");
             Assert.Contains("[analytics] Music {status=off}", output);
+            Assert.Contains("[analytics] Vibration {status=off}", output);
             Assert.Contains("[analytics] controls {status=right}", output);
             data = game.DataPath;
             File.Copy(Path.Combine(data, "PlayerPrefs.txt"), Path.Combine(Path.GetTempPath(), "prefs-kept.txt"), true);
+            game.Run("tap Menu BackMenu", "tap Menu InitLocationBtn", "tap Menu InitLevelType Jungle", "tap Menu LoadLevel 1", "wait 3.2", "wait 11");
+            float y = Play.Tank.transform.position.y;
+            game.Run("touch 1 986 150", "step", "touch 1 986 250", "wait 1");
+            Assert.True(Play.Tank.transform.position.y > y);
         }
         using (Session game = new Session(false))
         {
@@ -105,8 +110,7 @@ public class MenuTests
             Assert.False(Session.Find<tk2dUICheckBoxControl>("Options/musicToggle").IsOn);
             Assert.False(Session.Find<tk2dUICheckBoxControl>("Options/soundToggle").IsOn);
             Assert.False(Session.Find<tk2dUICheckBoxControl>("Options/vibrateToggle").IsOn);
-            Assert.True(Session.Active("Options/chooseRightControlImg"));
-            Assert.False(Session.Active("Options/chooseLeftControlImg"));
+            Assert.True(Session.Active("Options/chooseLeftControlImg"));
         }
     }
 

@@ -97,6 +97,12 @@ public class MissionTests
             Play.Through(game);
             AssertFailed(game);
         }
+        using (Session game = Special("City"))
+        {
+            game.Run("wait 30");
+            Assert.False(Session.Active("limousine(Clone)"));
+            AssertFailed(game);
+        }
     }
 
     [Fact]
@@ -144,8 +150,9 @@ public class MissionTests
             Play.Drive(game, 900);
             Assert.True(Session.Active("bossShowScreen"));
             Assert.Equal("The jungle is lost...", Session.Text("bubbleText"));
-            Assert.Equal(1, PlayerPrefs.GetInt("Youre fired!"));
             Assert.True(Play.Through(game));
+            Assert.Equal(1, PlayerPrefs.GetInt("Youre fired!"));
+            Assert.Equal(1, PlayerPrefs.GetInt("Lord of War"));
             Assert.Equal(1, GameFacade.globalValues.currentTank);
             Assert.Equal(1, PlayerPrefs.GetInt("CurrentTank"));
         }
@@ -192,6 +199,7 @@ public class MissionTests
             game.Run("tap GameController NextLevel", "step");
             Assert.True(Session.Active("EndGame"));
             Assert.Equal("good_1_win", GameObject.Find("EndGame/avatar").renderer.sharedMaterial.mainTexture.name);
+            Assert.Equal(7, PlayerPrefs.GetInt("Lord of War"));
             Assert.Equal("Game", Engine.SceneName);
         }
     }

@@ -8,8 +8,8 @@ namespace com.torvazo.game.units.bullets
 {
     /// <summary>
     /// A bullet flies along its angle while the game runs and is done after its range. A player
-    /// bullet hurts the enemies it reaches, an enemy bullet the player's tank; each passes over its
-    /// own side, and obstacles stop both. A pooled bullet goes back to its pool.
+    /// bullet hurts the enemies it reaches, an enemy bullet the player's tank and the limousine; each
+    /// passes over its own side, and obstacles stop both. A pooled bullet goes back to its pool.
     /// </summary>
     public class BulletController : MonoBehaviour
     {
@@ -105,6 +105,7 @@ namespace com.torvazo.game.units.bullets
             bool obstacle = other.gameObject.layer == LayerMask.NameToLayer("Obstacle") || other.gameObject.layer == LayerMask.NameToLayer("ObstacleConst");
             EnemyController enemy = Find<EnemyController>(other);
             TankController tank = Find<TankController>(other);
+            LimousineController limousine = Find<LimousineController>(other);
             if (playerBullet && enemy != null)
             {
                 HitEnemy(enemy, obstacle);
@@ -113,6 +114,11 @@ namespace com.torvazo.game.units.bullets
             else if (!playerBullet && tank != null)
             {
                 tank.hit(_bulletId, _damage);
+                Finish();
+            }
+            else if (!playerBullet && limousine != null)
+            {
+                limousine.hit(_bulletId, _damage);
                 Finish();
             }
             else if (obstacle)
