@@ -1,6 +1,7 @@
 // Helpers that build the project's objects the way the engine's scene and prefab files would:
 // new objects with components, serialized fields set by name, empty references filled.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -97,4 +98,21 @@ static class Build
     }
 
     public static GameObject Asset(string path) { return (GameObject)Resources.Load(path); }
+
+    static readonly List<KeyValuePair<string, Behaviour>> buttons = new List<KeyValuePair<string, Behaviour>>();
+
+    /// <summary>Notes that the button sends the message ("method argument"), as the kit's settings in a scene file would.</summary>
+    public static T Button<T>(T button, string message) where T : Behaviour
+    {
+        buttons.Add(new KeyValuePair<string, Behaviour>(message, button));
+        return button;
+    }
+
+    /// <summary>The button on screen that sends the message, a disabled one first; null if none.</summary>
+    public static Behaviour OnScreenButton(string message)
+    {
+        List<GameObject> scene = Engine.SceneObjects().ToList();
+        buttons.RemoveAll(b => !scene.Contains(b.Value.gameObject));
+        return buttons.Where(b => b.Key == message && b.Value.gameObject.activeInHierarchy).Select(b => b.Value).OrderBy(b => b.enabled).FirstOrDefault();
+    }
 }

@@ -149,7 +149,11 @@ static class Prefabs
         WeaponType[] weapons = { WeaponType.eMissile, WeaponType.eShotgun, WeaponType.eDoubleMissile, WeaponType.eFlamethrower, WeaponType.eTripleMissile, WeaponType.eLaserCannon };
         for (int i = 1; i <= 9; i++) Enemy<EnemyTankBehaviour>("tankEnemy" + i, EnemyType.eTank1 + i - 1, weapons[(i - 1) % 6], 150 + 50 * i);
         Enemy<EnemyBossBehaviour>("tankEnemy10", EnemyType.eTank10, WeaponType.eTripleMissile, 1000);
-        Enemy<AlienBehaviour>("Alien", EnemyType.eAlien, WeaponType.eMissile, 100, a => Set(a, "_model", new EnemyVehicleModel { point = 100 }));
+        Enemy<AlienBehaviour>("Alien", EnemyType.eAlien, WeaponType.eMissile, 100, a =>
+        {
+            Set(a, "_model", new EnemyVehicleModel { point = 100 });
+            a.collider.isTrigger = true; // it leaps onto the tank
+        });
         Register("prefabs/enemy/plane", () =>
         {
             GameObject plane = Sprite("plane");
@@ -220,6 +224,8 @@ static class Prefabs
         {
             RadarBehaviour radar = Obstacle<RadarBehaviour>("radar", "Enemy", 2);
             Inactive(radar.defenseOffGO);
+            UnityEngine.Object.DestroyImmediate(radar._sprite.gameObject);
+            radar._sprite = radar.defenseOnGO.GetComponent<tk2dSprite>(); // the shield, hidden once destroyed
             Inactive(radar.radarDestroy);
             return radar.transform.parent.gameObject;
         });
@@ -237,7 +243,7 @@ static class Prefabs
         {
             GameObject limousine = Obj("limousine");
             LimousineBehaviour behaviour = limousine.AddComponent<LimousineBehaviour>();
-            behaviour.EnemyScaner = Obj("scanner", limousine, 0.2f, 0).transform;
+            behaviour.EnemyScaner = Obj("scanner", limousine, -0.2f, 0).transform;
             GameObject body = Box(Sprite("body", limousine), "Enemy", 0.25f, false);
             body.AddComponent<Rigidbody>().isKinematic = true;
             body.AddComponent<LimousineController>().health = 5;

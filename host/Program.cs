@@ -41,8 +41,15 @@ public static class Program
                 break;
             case "tap":
                 GameObject target = GameObject.Find(words[1]);
+                Behaviour button = Build.OnScreenButton(string.Join(" ", words.Skip(2)));
                 if (target == null) Console.WriteLine("no active object " + words[1]);
-                else target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                else if (button != null && !button.enabled) Console.WriteLine("button " + button.transform.parent.name + "/" + button.name + " is disabled");
+                else
+                {
+                    // A check box shows its new state, then sends the message, as the kit's does.
+                    if (button is tk2dUICheckBoxControl) ((tk2dUICheckBoxControl)button).StateChange(words[2].EndsWith("On"));
+                    target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                }
                 break;
             case "touch":
                 Input.SetTouch(int.Parse(words[1]), Number(words[2]), Number(words[3]));
@@ -63,7 +70,7 @@ public static class Program
                 string name = string.Join(" ", words.Skip(1));
                 GameObject root = name.Length > 0 ? GameObject.Find(name) : null;
                 if (name.Length > 0 && root == null) Console.WriteLine("no active object " + name);
-                foreach (GameObject go in root != null ? new[] { root } : Engine.Roots().Where(r => r.activeSelf).ToArray()) Show(go, "");
+                else foreach (GameObject go in root != null ? new[] { root } : Engine.Roots().Where(r => r.activeSelf).ToArray()) Show(go, "");
                 break;
             default:
                 Console.WriteLine("unknown command " + words[0]);
@@ -80,6 +87,8 @@ public static class Program
         TextMesh mesh = go.GetComponent<TextMesh>();
         if (mesh != null) text += " \"" + mesh.text.Replace("\n", " ") + "\"";
         foreach (Behaviour b in go.GetComponents<Behaviour>().Where(b => !b.enabled)) text += " [" + b.GetType().Name + " disabled]";
+        tk2dUICheckBoxControl box = go.GetComponent<tk2dUICheckBoxControl>();
+        if (box != null && box.IsOn) text += " [on]";
         tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
         if (sprite != null && (sprite.color.r != 1 || sprite.color.g != 1 || sprite.color.b != 1 || sprite.color.a != 1)) text += " " + sprite.color;
         Console.WriteLine(text);

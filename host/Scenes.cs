@@ -66,7 +66,7 @@ static class Scenes
         {
             LocationBtnBehaviour button = Add<LocationBtnBehaviour>(name, menu);
             Set(button, "_currentLocation", (LevelType)(i + 1));
-            Set(button, "_btn", button.GetComponent<tk2dUIItem>());
+            Set(button, "_btn", Button(button.GetComponent<tk2dUIItem>(), "InitLevelType " + name));
             Inactive(Fill(button).gameObject);
             return button;
         }).ToArray());
@@ -91,7 +91,9 @@ static class Scenes
         Set(menu, "_helpMenu", Inactive(help.gameObject));
 
         OptionsController options = Add<OptionsController>("Options", menu);
-        Set(menu, "_optionsMenu", Fill(options, "_virtualJoystic", "_healthGO"));
+        Set(menu, "_optionsMenu", CheckBoxes(Fill(options, "_virtualJoystic", "_healthGO")));
+        Inactive((GameObject)Get(options, "_pauseMenu"));
+        Inactive(((Component)Get(options, "_changeWeaponToggle")).gameObject);
         Inactive(options.gameObject);
 
         MedalController medals = Add<MedalController>("Medals", menu);
@@ -102,7 +104,18 @@ static class Scenes
             if (part.gameObject != menu.medalsMenu && part.gameObject != menu.medalInfo)
                 part.parent = (part.GetComponent<TextMesh>() != null || part.name == "medalSprite" ? menu.medalInfo : menu.medalsMenu).transform;
         Fill(menu);
-        foreach (string error in new[] { "_weaponsSettingsError", "_enemieSettingsError" }) Inactive((GameObject)Get(menu, error));
+        foreach (string hidden in new[] { "_weaponsSettingsError", "_enemieSettingsError", "_levelChooseMenu" }) Inactive((GameObject)Get(menu, hidden));
+    }
+
+    /// <summary>Notes the messages of the music, sound and vibration check boxes.</summary>
+    static OptionsController CheckBoxes(OptionsController options)
+    {
+        foreach (string name in new[] { "Music", "Sound", "Vibration" })
+        {
+            tk2dUICheckBoxControl box = (tk2dUICheckBoxControl)Get(options, name == "Vibration" ? "_vibrateToggle" : "_" + name.ToLower() + "Toggle");
+            Button(Button(box, name + "On"), name + "Off");
+        }
+        return options;
     }
 
     static LevelBtnBehaviour[] LevelButtons(GameObject parent, int count)
@@ -111,7 +124,7 @@ static class Scenes
         {
             LevelBtnBehaviour button = Add<LevelBtnBehaviour>("Level " + i, parent.transform);
             Set(button, "_starsGO", Children(button, "Star ", 3, false));
-            Fill(button);
+            Button((tk2dButton)Get(Fill(button), "_btn"), "LoadLevel " + i);
             ((TextMesh)Get(button, "_textNumberLevel")).text = i.ToString();
             return button;
         }).ToArray();
@@ -140,7 +153,7 @@ static class Scenes
         tk2dUIToggleButtonGroup weapons = Add<tk2dUIToggleButtonGroup>("Weapons", ui);
         weapons.ToggleBtns = Enumerable.Range(0, 6).Select(i =>
         {
-            tk2dUIItem button = Add<tk2dUIItem>("Weapon " + i, weapons);
+            tk2dUIItem button = Button(Add<tk2dUIItem>("Weapon " + i, weapons), "ChooseWeapon " + i);
             Sprite("Icon", button);
             return button;
         }).ToArray();
@@ -148,9 +161,17 @@ static class Scenes
         GameObject health = Obj("Health", ui);
         health.AddComponent<AnchorScreen>();
         Set(ui, "_healthSprite", Add<tk2dSlicedSprite>("HealthBar", health.transform));
-        Set(ui, "_bossShowScreenMars", Children(ui, "BossScreenMars ", 2, false));
+        GameObject bossScreen = Sprite("bossShowScreen", ui);
+        Set(ui, "_bossShowScreen", bossScreen);
+        Set(ui, "_bossShowScreenMars", Children(bossScreen, "BossScreenMars ", 2, false));
         Set(ui, "_bossAvatarMars", ((GameObject[])Get(ui, "_bossShowScreenMars")).Select(s => s.renderer).ToArray());
         Fill(ui);
+        foreach (string part in new[] { "_bossAvatar", "_playerAvatar", "_bossMotoText", "_playerMotoText", "_bubbleBoss" })
+        {
+            object o = Get(ui, part);
+            (o is GameObject ? ((GameObject)o).transform : ((Component)o).transform).parent = bossScreen.transform;
+        }
+        ((TextMesh)Get(ui, "_bubbleText")).transform.parent = ((GameObject)Get(ui, "_bubbleBoss")).transform;
         foreach (string screen in new[] { "_bossShowScreen", "_bubbleBoss", "_blueprintGameObject" }) Inactive((GameObject)Get(ui, screen));
         game.uiController = ui;
 
@@ -167,6 +188,7 @@ static class Scenes
         StoryScreenController story = Add<StoryScreenController>("Story");
         ScrollObject scroll = Add<ScrollObject>("Scroll", story);
         scroll._moveBlock = Sprite("Text Block", scroll).transform;
+        Set(story, "_text", Add<TextMesh>("text", scroll._moveBlock));
         scroll.maxY = 1;
         scroll.screenCamera = camera;
         Set(story, "_scrollObject", scroll);
@@ -179,7 +201,7 @@ static class Scenes
         Set(options, "_virtualJoystic", joystick);
         Set(options, "_healthGO", health);
         Set(options, "_changeWeaponToggle", weapons);
-        Fill(options);
+        CheckBoxes(Fill(options));
 
         FieldView field = Obj("Field").AddComponent<FieldView>();
         Set(field, "mainCameraTransform", camera.transform);

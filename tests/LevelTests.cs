@@ -18,7 +18,7 @@ public class LevelTests
     {
         using (Session game = new Session())
         {
-            game.StartLevel("Jungle", 1);
+            game.StartLevel("Jungle", 1, false);
             Assert.Equal(1000, GameFacade.instance.model.currentPoint);
             game.Run("wait 11");
             int before = GameFacade.instance.model.currentPoint;

@@ -26,11 +26,12 @@ public class MenuTests
     static void SaveProgress(Session game, string location, int level, int stars, int score)
     {
         Directory.CreateDirectory(game.DataPath);
-        System.Collections.Hashtable table = PListManager.ParsePlist(((TextAsset)Resources.Load("progress")).text);
+        string path = Path.Combine(game.DataPath, "ProgressGame.txt");
+        System.Collections.Hashtable table = PListManager.ParsePlist(File.Exists(path) ? File.ReadAllText(path) : ((TextAsset)Resources.Load("progress")).text);
         System.Collections.Hashtable entry = (System.Collections.Hashtable)((System.Collections.ArrayList)table[location])[level - 1];
         entry["stars"] = stars;
         entry["highScore"] = score;
-        PListManager.SavePlistToFile(Path.Combine(game.DataPath, "ProgressGame.txt"), table);
+        PListManager.SavePlistToFile(path, table);
     }
 
     [Fact]
@@ -59,6 +60,7 @@ public class MenuTests
         using (Session game = new Session(false))
         {
             SaveProgress(game, "Jungle", 1, 3, 950);
+            SaveProgress(game, "Space", 10, 1, 500);
             game.Begin();
             game.Run("wait 3.2", "tap Menu InitLocationBtn", "tap Menu InitLevelType Jungle");
             Assert.True(Session.Active("Level 1/Star 3"));
@@ -175,15 +177,15 @@ public class MenuTests
         using (Session game = new Session())
         {
             string output = game.Run("wait 3.2", "tap Menu ChooseAvatarMenu", "tap Menu BackMenu", "tap Menu MedalsMenu", "tap Menu BackMenu",
-                "tap Menu HelpMenu", "tap Menu BackMenu", "tap Menu OptionsMenu", "tap Menu BackMenu", "tap Menu InitLocationBtn", "tap Menu InitLevelType Desert", "tap Menu LoadLevel 1");
-            foreach (string e in new[] { "avatars {duration=", "medals {duration=", "help {duration=", "settings {duration=", "Play {duration=", "Level_11_play {Status=Started}" })
+                "tap Menu HelpMenu", "tap Menu BackMenu", "tap Menu OptionsMenu", "tap Menu BackMenu", "tap Menu InitLocationBtn", "tap Menu InitLevelType Jungle", "tap Menu LoadLevel 1");
+            foreach (string e in new[] { "avatars {duration=", "medals {duration=", "help {duration=", "settings {duration=", "Play {duration=", "Level_1_play {Status=Started}" })
                 Assert.Contains("[analytics] " + e, output);
             Assert.EndsWith("[ads] banner destroyed", output.TrimEnd());
             output = game.Run("wait 3.2");
             Assert.Contains("[ads] banner created at bottom center", output);
             output = game.Run("tap Options Pause", "tap GameController RestartLevel");
-            Assert.Contains("[analytics] pause {level=11}", output);
-            Assert.Contains("[analytics] Level_11_play {Status=Restarted}", output);
+            Assert.Contains("[analytics] pause {level=1}", output);
+            Assert.Contains("[analytics] Level_1_play {Status=Restarted}", output);
             Assert.Contains("[ads] banner destroyed", output);
         }
     }

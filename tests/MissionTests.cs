@@ -9,7 +9,6 @@ public class MissionTests
     static Session Special(string location)
     {
         Session game = new Session();
-        GameFacade.globalValues.unlockVersion = true;
         game.StartLevel(location, 9);
         Assert.Equal(0, Time.timeScale);
         Assert.StartsWith("Special mission", Session.Text("MissionBubble/text"));
@@ -177,7 +176,7 @@ public class MissionTests
         using (Session game = new Session())
         {
             game.StartLevel("Jungle", 1);
-            Assert.Contains("The war has begun", Session.Text("Story/text"));
+            Assert.Contains("The war has begun", Session.Text("Text Block/text"));
             Assert.Equal(0, Time.timeScale);
             game.Run("wait 11");
             Assert.False(Session.Active("Story"));
@@ -187,13 +186,12 @@ public class MissionTests
             game.Run("tap GameController RestartLevel", "wait 3.2", "step");
             Assert.True(Play.Through(game));
             game.Run("tap GameController NextLevel", "step");
-            Assert.Contains("The enemy retreats into the desert", Session.Text("Story/text"));
+            Assert.Contains("The enemy retreats into the desert", Session.Text("Text Block/text"));
             game.Run("wait 11", "wait 3.2");
             Assert.Equal("Menu", Engine.SceneName);
         }
         using (Session game = new Session())
         {
-            GameFacade.globalValues.unlockVersion = true;
             game.StartLevel("Mars", 3);
             Assert.True(Play.Through(game));
             game.Run("tap GameController NextLevel", "step");

@@ -51,9 +51,10 @@ public sealed class Session : IDisposable
     public static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
     public static bool Active(string name) { return GameObject.Find(name) != null; }
 
-    /// <summary>Opens the menu, then starts the level and plays until the level is running.</summary>
-    public void StartLevel(string location, int level)
+    /// <summary>Opens the menu (unlocked unless told), then starts the level and plays until the level is running.</summary>
+    public void StartLevel(string location, int level, bool unlock = true)
     {
+        GameFacade.globalValues.unlockVersion = unlock;
         Run("wait 3.2", "tap Menu InitLocationBtn", "tap Menu InitLevelType " + location, "tap Menu LoadLevel " + level, "wait 3.2", "step");
     }
 

@@ -213,6 +213,23 @@ namespace UnityEngine
             }
             contacts = now;
             lastPairs = pairs;
+            foreach (KeyValuePair<Collider, Collider> p in pairs.Values) Separate(p.Key, p.Value);
+        }
+
+        /// <summary>Moves the non-kinematic bodies of two overlapping solid colliders apart along the axis of least overlap.</summary>
+        static void Separate(Collider a, Collider b)
+        {
+            if (a.isTrigger || b.isTrigger || !a.Live || !b.Live) return;
+            Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+            bool moveA = ra != null && !ra.isKinematic, moveB = rb != null && !rb.isKinematic;
+            Bounds s = a.bounds, o = b.bounds;
+            if ((!moveA && !moveB) || !Overlap(s, o)) return;
+            float dx = s.center.x < o.center.x ? o.min.x - s.max.x : o.max.x - s.min.x;
+            float dy = s.center.y < o.center.y ? o.min.y - s.max.y : o.max.y - s.min.y;
+            Vector3 push = Math.Abs(dx) < Math.Abs(dy) ? new Vector3(dx, 0, 0) : new Vector3(0, dy, 0);
+            if (moveA && moveB) push *= 0.5f;
+            if (moveA) ra.transform.position += push;
+            if (moveB) rb.transform.position -= push;
         }
 
         static Dictionary<long, KeyValuePair<Collider, Collider>> lastPairs = new Dictionary<long, KeyValuePair<Collider, Collider>>();
