@@ -184,8 +184,8 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
                 }
             }
         }
-        // This compares an angle with the target's y position.
-        if ((_myTransform2.localEulerAngles.z + 1) > _targetTransform.position.y)
+        // Keeps turning away on the side of the target angle that the heading is already on.
+        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform2.localEulerAngles.z) + 1 > 0)
         {
             RotateRight();
         }
@@ -244,8 +244,8 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
         if (!(_myTransform2.localEulerAngles.z >= (angle - 0.5f) && _myTransform2.localEulerAngles.z <= (angle + 0.5f)))
         {
 
-            // This compares the angle with the robot's z position, not its current heading.
-            if ((angle - _myTransform2.position.z) <= 0)
+            // Turns the short way round from the current heading toward the angle.
+            if (Mathf.DeltaAngle(angle, _myTransform2.localEulerAngles.z) <= 0)
             {
                 RotateRight();
             }
@@ -328,8 +328,6 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
         {
             rotateVechicleMove(angle);
         }
-        // Adds to the increase already made in behaviour(), so calling fire() speeds up reload.
-        _model.lastFireTime += Time.deltaTime;
     }
     
     public override void destroy()

@@ -104,8 +104,8 @@ public class EnemySoldierBehaviour : EnemyVehicleBehaviour {
     
     public override void initNewBullet(float angle) {
         string id = System.Guid.NewGuid().ToString();
-        // The new GameObject is passed in, but initBullet below never uses it.
-        initBullet(angle, id, new GameObject());
+        // initBullet below takes its bullet from the factory, so no object is passed in.
+        initBullet(angle, id, null);
     }   
     
     protected override void initBullet(float angle, string guid, GameObject go) {

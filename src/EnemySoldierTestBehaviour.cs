@@ -40,8 +40,9 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     
     #endregion
     
-     void Start()
+     protected override void Start()
     {
+         base.Start();
          _enemyLayer = LayerMask.NameToLayer("Obstacle");
         _myTransform2 = transform;
 
@@ -114,7 +115,7 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     
     public override void initNewBullet(float angle) {
         string id = System.Guid.NewGuid().ToString();
-        initBullet(angle, id, new GameObject());
+        initBullet(angle, id, null);
     }  
     
      #region ComplexBehavior
@@ -181,8 +182,8 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
                 }
             }
         }
-        // This compares an angle with the target's y position.
-        if ((_myTransform2.localEulerAngles.z + 1) > _targetTransform.position.y)
+        // Keeps turning away on the side of the target angle that the heading is already on.
+        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform2.localEulerAngles.z) + 1 > 0)
         {
             RotateRight();
         }

@@ -163,8 +163,8 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
                 }
             }
         }
-        // This compares an angle with the target's y position.
-        if ((_myTransform2.localEulerAngles.z + 1) > _targetTransform.position.y)
+        // Keeps turning away on the side of the target angle that the heading is already on.
+        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform2.localEulerAngles.z) + 1 > 0)
         {
             RotateRight();
         }
@@ -214,8 +214,8 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
         if (!(_myTransform2.localEulerAngles.z >= (angle - 0.5f) && _myTransform2.localEulerAngles.z <= (angle + 0.5f)))
         {
 
-            // This compares the angle with position.z, not the current heading.
-            if ((angle - _myTransform2.position.z) <= 0)
+            // Turns the short way round from the current heading toward the angle.
+            if (Mathf.DeltaAngle(angle, _myTransform2.localEulerAngles.z) <= 0)
             {
                 RotateRight();
             }

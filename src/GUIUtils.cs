@@ -9,7 +9,7 @@ public class GUIUtils
 	}
 
 	public static void RenderColoredRectangle(Rect rect, Color color) {
-		// A new texture is built on every call.
+		// A new texture is built on every call and destroyed once drawn.
 		Texture2D t = new Texture2D((int)rect.width, (int)rect.height);
 		
 		for (int i = 0; i < rect.width; i++) {
@@ -28,6 +28,7 @@ public class GUIUtils
 		// 430.
 		Rect r = new Rect(rect.x, Screen.height- rect.y-rect.height, rect.width, rect.height);
 		GUI.Box(r, t);
+		UnityEngine.Object.Destroy(t);
 	}
 	
 	public static Rect GetRectByGUIElements( GUIElement[] elements ) {

@@ -284,10 +284,9 @@ public class GameController : BaseBehaviour {
         AddMobController.Instance.DestroyBanner();
         // A special level counts as a failure when its mission condition is not met, even if the
         // level was otherwise finished.
-        if (GameFacade.globalValues.specialLevel)
+        // Mars assigns no mission in InitSpecialLevel, so a special Mars level has none to meet.
+        if (GameFacade.globalValues.specialLevel && _specialMission != null)
         {
-            // This assumes InitSpecialLevel assigned a mission. Mars does not assign one, so this
-            // line throws on a special Mars level.
             Debug.Log(_specialMission.GetType().ToString() + " = " + _specialMission.CompleteSpecialLevel().ToString());
             if (!_specialMission.CompleteSpecialLevel())
             {

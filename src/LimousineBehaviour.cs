@@ -18,6 +18,7 @@ public class LimousineBehaviour : MonoBehaviour
 	private float _angle;
 	
 	[SerializeField]private float _speed = 0.2f;
+	private float _runSpeed;
 	
 	public Transform EnemyScaner;
 
@@ -28,6 +29,7 @@ public class LimousineBehaviour : MonoBehaviour
 		// both index by them.
 		_limousineDots = CitySpecialMission.Instance.LimousineDots;
 		_myTransform = transform;
+		_runSpeed = _speed;
 		FitDots ();
 		// _currentDot is 0 here, so this targets dot 1; the car is then placed on dot 1 and the
 		// counter moved to dot 2.
@@ -202,12 +204,12 @@ public class LimousineBehaviour : MonoBehaviour
 	protected virtual void checkBox ()
 	{
 		// Layer 12 only; any hit within 0.12 units of the scanner halts the car until the path
-		// clears.
+		// clears, and the configured speed is then given back.
 		var obstacles = Physics.OverlapSphere (EnemyScaner.position, 0.12f, 1 << 12);
 		if (obstacles.Length > 0) {
 			_speed = 0;		
 		} else {
-			_speed = 0.2f;
+			_speed = _runSpeed;
 		}
 	}
 }

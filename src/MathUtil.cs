@@ -13,7 +13,7 @@ public class MathUtil
 	
 	// нормаль в угол 
 	public static float noramlAngle( Vector2 normal ) {
-	    // Returns degrees in [0, 360), counterclockwise from +x; (-1, -1) gives 225.
+	    // Returns degrees in [0, 360), counterclockwise from +x, for a unit normal; (-0.71, -0.71) gives 225.
 	    if( normal.y <= 0 && normal.x >= 1) {
 			return 0;
 		}

@@ -63,9 +63,8 @@ public class RadarBehaviour : EnemyController
 				}
 			
 				_timeToDestroy -= Time.deltaTime;
-				// _run is not cleared here, so Boom runs again every frame after the timer
-				// expires.
-				if (_timeToDestroy <= 0) {
+				// Boom runs once, on the frame the timer runs out.
+				if (_timeToDestroy <= 0 && _timeToDestroy + Time.deltaTime > 0) {
 						Boom ();
 				}
 

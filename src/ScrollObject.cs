@@ -28,8 +28,8 @@ public class ScrollObject : MonoBehaviour {
 
     public void init()
     {
-        // localPosition returns a copy, so SetY here does not move the block.
-        _moveBlock.localPosition.SetY(startY);
+        // localPosition returns a copy, so the moved copy is set back.
+        _moveBlock.localPosition = _moveBlock.localPosition.SetY(startY);
     }
 
 	private void Update () {

@@ -45,6 +45,12 @@ public class SoundController : MonoBehaviour {
 
 	void Awake () {
 
+		// A scene that holds the controller again keeps the one already kept across scene loads.
+		if( _instance != null && _instance != this )
+		{
+			Destroy( gameObject ) ;
+			return ;
+		}
 		Debug.Log ("GameFacade.globalValues.musicPlay = "+ GameFacade.globalValues.musicPlay) ;
 		_myTransform = transform;
 
@@ -71,8 +77,6 @@ public class SoundController : MonoBehaviour {
 		{
 			MusicOff() ;
 		}
-		// Because the object survives scene changes, the last Awake to run decides what instance
-		// points to.
 		DontDestroyOnLoad (gameObject) ;
 	}
 	
@@ -488,10 +492,18 @@ public class SoundController : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// A source stopped meanwhile (sound off, all sounds stopped) may already be free or lent out
+	/// again, so it is only stopped while it still holds the clip it was lent for.
+	/// </summary>
 	IEnumerator stopAfter( AudioSource _source , float time )
 	{
+		AudioClip clip = _source.clip ;
 		yield return new WaitForSeconds( time ) ;
-		stopAudioSource( _source ) ;
+		if( _source.clip == clip )
+		{
+			stopAudioSource( _source ) ;
+		}
 	}
 	
 	/// <summary>

@@ -14,8 +14,8 @@ public class Trail : MonoBehaviour
 	public Material material;
 
 	/// <summary>
-	/// Distance travelled in total, wrapped at 1000; it drives the u coordinate so the texture
-	/// scrolls along the trail.
+	/// Distance travelled in total, wrapped at 1000 together with the stored points; it drives the
+	/// u coordinate so the texture scrolls along the trail.
 	/// </summary>
 	float path = 0;
 	Vector3 prevousPosition;
@@ -135,7 +135,7 @@ public class Trail : MonoBehaviour
 		UpdateTrail (100f, true);
 	}
 
-	protected void OnDisable ()
+	protected void OnDestroy ()
 	{
 		if (mesh) {
 			Destroy (mesh);
@@ -155,8 +155,12 @@ public class Trail : MonoBehaviour
 
 		path += (_transform.position - prevousPosition).magnitude;
 		if (path > 1000) {
-			// Wrapping shifts u by 250, a whole number, so tiling textures show no seam.
+			// Wrapping shifts u by 250, a whole number, so tiling textures show no seam; the stored
+			// points shift with it, so neighbours stay close in u.
 			path -= 1000;
+			for (Point p = start; p != null; p = p.next) {
+				p.path -= 1000;
+			}
 		}
 		prevousPosition = _transform.position;
 		if (start == null) {

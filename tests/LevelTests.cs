@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using com.torvazo.domain.units.weapons;
@@ -162,6 +164,11 @@ public class LevelTests
             game.Run("tap Options Continue", "wait 0.5");
             Assert.False(Session.Active("PauseMenu"));
             Assert.True(Play.Tank.transform.position.y > tank.y);
+
+            // Sound switched off and on while a clip plays: its source goes back to the pool once.
+            game.Run("tap UI ChooseWeapon 0", "tap Options SoundOff", "tap Options SoundOn", "wait 1.5");
+            List<AudioSource> free = (List<AudioSource>)typeof(SoundController).GetField("_freeAudioSource", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SoundController.instance);
+            Assert.Equal(free.Count, free.Distinct().Count());
         }
     }
 
@@ -195,7 +202,18 @@ public class LevelTests
             Assert.True(Play.Tank == null || Play.Tank.health < 10);
             EnemyVehicleBehaviour vehicle = enemy.GetComponentInChildren<EnemyVehicleBehaviour>();
             if (vehicle != null && !(vehicle is EnemyStandHeliBehaviour)) Assert.False(vehicle.Model.sleep);
-            if (type == EnemyType.eSoldier) Assert.Contains(Engine.SceneObjects(), go => go.name == "HitAnimation(Clone)" && go.activeSelf);
+            if (type == EnemyType.eSoldier)
+            {
+                Assert.Contains(Engine.SceneObjects(), go => go.name == "HitAnimation(Clone)" && go.activeSelf);
+                // Shots and field rows leave no empty objects behind.
+                Assert.DoesNotContain(Engine.SceneObjects(), go => go.name == "New Game Object");
+                // Two bullets in one frame destroy the soldier once.
+                int from = game.Output.Length, score = GameFacade.instance.model.currentPoint;
+                vehicle.hit("first", 10);
+                vehicle.hit("second", 10);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(game.Output.Substring(from), "SoldierYelling"));
+                Assert.Equal(score + vehicle.Model.point, GameFacade.instance.model.currentPoint);
+            }
             if (type == EnemyType.eHelicopter) Assert.Contains("[speaker] Helicopter volume 0.5", game.Output);
             if (type == EnemyType.eJet) Assert.Equal(1, PlayerPrefs.GetInt("Top Gun"));
         }

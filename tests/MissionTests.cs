@@ -73,6 +73,11 @@ public class MissionTests
             Assert.Equal("Time Remaining: 00:00", Session.Text("TimerText"));
             game.Run("wait 2");
             AssertFailed(game);
+            // The run-out timer destroys the tank once, and starts nothing more while the level is failed.
+            System.Collections.IList coroutines = (System.Collections.IList)typeof(Engine).GetField("coroutines", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+            int pending = coroutines.Count;
+            game.Run("wait 1");
+            Assert.Equal(pending, coroutines.Count);
         }
     }
 

@@ -29,6 +29,7 @@ public sealed class Session : IDisposable
         ResetStatic(typeof(GameFacade), "_globalValues", null);
         ResetStatic(typeof(AchievmentController), "_instance", Activator.CreateInstance(typeof(AchievmentController), true));
         ResetStatic(typeof(torvazo.controllers.SpecialMission.WarZoneSpecialMission), "_instance", null);
+        ResetStatic(typeof(SoundController), "_instance", null);
         Program.Start();
     }
 

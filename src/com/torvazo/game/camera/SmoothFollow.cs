@@ -33,7 +33,6 @@ namespace com.torvazo.game.camera
 			
 						float yDelt = Mathf.SmoothDamp (transform.position.y, yPosition, ref velocity.y, smoothTime);
 			
-						yDelt = Mathf.SmoothDamp (transform.position.y, target.position.y + offset.y, ref velocity.y, smoothTime);
 						// Clamps between the section's min and max limits, min first, so max wins
 						// if they cross.
 						yDelt = Mathf.Max (CameraSettings.instance.getMinCameraPosition (), yDelt);

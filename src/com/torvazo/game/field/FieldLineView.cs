@@ -24,7 +24,7 @@ namespace com.torvazo.game.field {
 		}
 
 		void Awake(){
-			GameObject spriteCollection = new GameObject();
+			GameObject spriteCollection = null;
 			switch (GameFacade.globalValues.currentLevelType) {
 			case LevelType.eJungle:
 				spriteCollection = Resources.Load ("Sprite Collection/fields/JungleTiles Data/JungleTiles") as GameObject;
@@ -47,9 +47,12 @@ namespace com.torvazo.game.field {
 			case LevelType.eMars:
 				spriteCollection = Resources.Load ("Sprite Collection/fields/MarsTilesCollection Data/MarsTilesCollection") as GameObject;			
 				break;
+			default:
+				spriteCollection = new GameObject();
+				break;
 			}
-			// If the level type matches no case, spriteCollection is still the empty GameObject
-			// created above, GetComponent returns null and every tile is given a null collection.
+			// If the level type matches no case, spriteCollection is an empty GameObject,
+			// GetComponent returns null and every tile is given a null collection.
 			_currentSPCollection = spriteCollection.GetComponent<tk2dSpriteCollectionData>();
 			// Tile order follows child order in the hierarchy; updateTiles relies on it to match
 			// tileIds[i] to tiles[i] and to lay tiles out left to right.

@@ -17,11 +17,11 @@ namespace com.torvazo.game.units.enemy
 
         /// <summary>
         /// One bullet id does damage once; shared volley ids hit only once, and the id is stored
-        /// after a possible destroy.
+        /// after a possible destroy. An enemy already destroyed takes no more hits.
         /// </summary>
         public virtual void hit(string bulletId, float damage)
         {
-            if (lastHitedBulletId == bulletId) return;
+            if (lastHitedBulletId == bulletId || health <= 0) return;
 
             health -= damage;
             if (health <= 0)

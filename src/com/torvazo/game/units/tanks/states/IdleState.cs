@@ -38,6 +38,7 @@ namespace com.torvazo.game.units.tanks.states
 			// there.
 			if (Application.isEditor && Input.anyKeyDown)
 			{
+				GameFacade.instance.joystick.pressedJoystickEvent -= new Action<Vector2>(pressedJoystick);
 				unitController.changeState(new MoveState(unitController));
 			}
 		}
