@@ -7,10 +7,8 @@ using UnityEngine;
 public class EnemyRobotBehaviour : EnemyVehicleBehaviour
 {
     
-    #region camera fields
+    #region steering fields
     
-    private Transform _myTransform2;
-
     [SerializeField]
     private Transform _targetTransform;
 
@@ -26,16 +24,15 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     private int _enemyLayer;
     
     /// <summary>
-    /// PI/9 is 20 degrees, so this and the next line rotate a direction by 20 degrees, whatever the
-    /// names say.
+    /// PI/9 is 20 degrees, so this and the next line rotate a direction by 20 degrees.
     /// </summary>
-    private float _cos30 = Mathf.Cos(Mathf.PI / 9);
-    private float _sin30 = Mathf.Sin(Mathf.PI / 9);
+    private float _cos20 = Mathf.Cos(Mathf.PI / 9);
+    private float _sin20 = Mathf.Sin(Mathf.PI / 9);
     /// <summary>
     /// 17*PI/9 is 340 degrees, the same as rotating by -20 degrees.
     /// </summary>
-    private float _cos330 = Mathf.Cos(17 * Mathf.PI / 9);
-    private float _sin330 = Mathf.Sin(17 * Mathf.PI / 9);
+    private float _cos340 = Mathf.Cos(17 * Mathf.PI / 9);
+    private float _sin340 = Mathf.Sin(17 * Mathf.PI / 9);
     private float _speed = 0.1f;
     private int _move = 1;
     
@@ -46,7 +43,6 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
          // Every ray in this class is masked to this layer only, so other colliders never block
          // movement.
          _enemyLayer = LayerMask.NameToLayer("Obstacle");
-        _myTransform2 = transform;
 
         // The Player lookup throws when no object has the tag; the error is logged, and the scan
         // methods then fail on the null target until SetTarget runs.
@@ -124,13 +120,13 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     /// </summary>
     private float CalculateAngel()
     {
-        float x = _myTransform2.position.x - _targetTransform.position.x;
-        float y = _myTransform2.position.y - _targetTransform.position.y;
+        float x = _myTransform.position.x - _targetTransform.position.x;
+        float y = _myTransform.position.y - _targetTransform.position.y;
         // When both y values are equal, x/y is +/-infinity and Atan gives +/-90 degrees; when the
         // positions match, 0/0 gives NaN.
         float result = Mathf.Atan(x / y) * 180.0f / Mathf.PI;
         // Atan covers only -90..90 degrees, so half-planes below the target are moved by 180.
-        if (_myTransform2.position.y > _targetTransform.position.y)
+        if (_myTransform.position.y > _targetTransform.position.y)
         {
             result = result + 180;
         }
@@ -154,7 +150,7 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     private void Move()
     {
         // smoothDeltaTime keeps the step rate steady when frame time spikes.
-        _myTransform2.Translate(Vector3.up * Time.smoothDeltaTime * _speed * _move);
+        _myTransform.Translate(Vector3.up * Time.smoothDeltaTime * _speed * _move);
     }
 
     /// <summary>
@@ -163,16 +159,16 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     /// </summary>
     private void ScanFront()
     {
-        if (!CheckFront(_myTransform2.up))
+        if (!CheckFront(_myTransform.up))
         {
-            Vector3 direction = new Vector3(_myTransform2.up.x * _cos30 - _myTransform2.up.y * _sin30, _myTransform2.up.x * _sin30 + _myTransform2.up.y * _cos30, 0);
+            Vector3 direction = new Vector3(_myTransform.up.x * _cos20 - _myTransform.up.y * _sin20, _myTransform.up.x * _sin20 + _myTransform.up.y * _cos20, 0);
             if (!CheckFront(direction))
             {
-                Vector3 direction2 = new Vector3(_myTransform2.up.x * _cos330 - _myTransform2.up.y * _sin330, _myTransform2.up.x * _sin330 + _myTransform2.up.y * _cos330, 0);
+                Vector3 direction2 = new Vector3(_myTransform.up.x * _cos340 - _myTransform.up.y * _sin340, _myTransform.up.x * _sin340 + _myTransform.up.y * _cos340, 0);
                 if (!CheckFront(direction2))
                 {
                     Move();
-                    if (_myTransform2.position.x < _targetTransform.position.x)
+                    if (_myTransform.position.x < _targetTransform.position.x)
                     {
                         ScanLeft();
                     }
@@ -185,7 +181,7 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
             }
         }
         // Keeps turning away on the side of the target angle that the heading is already on.
-        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform2.localEulerAngles.z) + 1 > 0)
+        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform.localEulerAngles.z) + 1 > 0)
         {
             RotateRight();
         }
@@ -200,9 +196,9 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     /// </summary>
     private void ScanLeft()
     {
-        Vector3 direction = new Vector3(_myTransform2.right.x * _cos30 - _myTransform2.right.y * _sin30, _myTransform2.right.x * _sin30 + _myTransform2.right.y * _cos30, 0);
-        Vector3 direction2 = new Vector3(_myTransform2.right.x * _cos330 - _myTransform2.right.y * _sin330, _myTransform2.right.x * _sin330 + _myTransform2.right.y * _cos330, 0);
-        if (!CheckLeft(_myTransform2.right) && !CheckLeft(direction) && !CheckLeft(direction2))
+        Vector3 direction = new Vector3(_myTransform.right.x * _cos20 - _myTransform.right.y * _sin20, _myTransform.right.x * _sin20 + _myTransform.right.y * _cos20, 0);
+        Vector3 direction2 = new Vector3(_myTransform.right.x * _cos340 - _myTransform.right.y * _sin340, _myTransform.right.x * _sin340 + _myTransform.right.y * _cos340, 0);
+        if (!CheckLeft(_myTransform.right) && !CheckLeft(direction) && !CheckLeft(direction2))
         {
 
             RotateLeft();
@@ -214,9 +210,9 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     /// </summary>
     private void ScanRight()
     {
-        Vector3 direction = new Vector3(-_myTransform2.right.x * _cos30 + _myTransform2.right.y * _sin30, -_myTransform2.right.x * _sin30 - _myTransform2.right.y * _cos30, 0);
-        Vector3 direction2 = new Vector3(-_myTransform2.right.x * _cos330 + _myTransform2.right.y * _sin330, -_myTransform2.right.x * _sin330 - _myTransform2.right.y * _cos330, 0);
-        if (!CheckRight((-1) * _myTransform2.right) && !CheckRight(direction) && !CheckRight(direction2))
+        Vector3 direction = new Vector3(-_myTransform.right.x * _cos20 + _myTransform.right.y * _sin20, -_myTransform.right.x * _sin20 - _myTransform.right.y * _cos20, 0);
+        Vector3 direction2 = new Vector3(-_myTransform.right.x * _cos340 + _myTransform.right.y * _sin340, -_myTransform.right.x * _sin340 - _myTransform.right.y * _cos340, 0);
+        if (!CheckRight((-1) * _myTransform.right) && !CheckRight(direction) && !CheckRight(direction2))
         {
 
             RotateRight();
@@ -227,12 +223,12 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     {
         RaycastHit hit;
         // The comment reads "direction to the target".
-        Vector3 target = _targetTransform.position - _myTransform2.position; // направление на цель 
+        Vector3 target = _targetTransform.position - _myTransform.position; // направление на цель 
         float distance = target.magnitude;
         // A zero distance, with the robot on the target, gives a NaN direction.
         Vector3 direction = target / distance;
         // An obstacle within 0.2 units on the direct line switches to avoidance for this frame.
-        if (Physics.Raycast(_myTransform2.position, direction, out hit, 0.2f, 1 << _enemyLayer))
+        if (Physics.Raycast(_myTransform.position, direction, out hit, 0.2f, 1 << _enemyLayer))
         {
             ScanFront();
             return;
@@ -241,11 +237,11 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
 
         // Inside a 0.5-degree band the heading snaps to the exact angle; outside it, it turns 1
         // degree per frame.
-        if (!(_myTransform2.localEulerAngles.z >= (angle - 0.5f) && _myTransform2.localEulerAngles.z <= (angle + 0.5f)))
+        if (!(_myTransform.localEulerAngles.z >= (angle - 0.5f) && _myTransform.localEulerAngles.z <= (angle + 0.5f)))
         {
 
             // Turns the short way round from the current heading toward the angle.
-            if (Mathf.DeltaAngle(angle, _myTransform2.localEulerAngles.z) <= 0)
+            if (Mathf.DeltaAngle(angle, _myTransform.localEulerAngles.z) <= 0)
             {
                 RotateRight();
             }
@@ -257,7 +253,7 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
         }
         else
         {
-            _myTransform2.localEulerAngles = new Vector3(0, 0, angle);
+            _myTransform.localEulerAngles = new Vector3(0, 0, angle);
         }
 
         Move();
@@ -306,12 +302,12 @@ public class EnemyRobotBehaviour : EnemyVehicleBehaviour
     /// </summary>
     private void RotateLeft()
     {
-        _myTransform2.localEulerAngles -= new Vector3(0, 0, 1);
+        _myTransform.localEulerAngles -= new Vector3(0, 0, 1);
     }
 
     private void RotateRight()
     {
-        _myTransform2.localEulerAngles += new Vector3(0, 0, 1);
+        _myTransform.localEulerAngles += new Vector3(0, 0, 1);
     }
 
     protected override void fire()

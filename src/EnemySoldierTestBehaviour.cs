@@ -7,10 +7,8 @@ using System.Collections;
 /// </summary>
 public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
 {		
-    #region camera fields
+    #region steering fields
     
-    private Transform _myTransform2;
-
     [SerializeField]
     private Transform _targetTransform;
 
@@ -28,10 +26,10 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     /// <summary>
     /// PI/9 is 20 degrees, and 17*PI/9 is 340 degrees, or -20 degrees.
     /// </summary>
-    private float _cos30 = Mathf.Cos(Mathf.PI / 9);
-    private float _sin30 = Mathf.Sin(Mathf.PI / 9);
-    private float _cos330 = Mathf.Cos(17 * Mathf.PI / 9);
-    private float _sin330 = Mathf.Sin(17 * Mathf.PI / 9);
+    private float _cos20 = Mathf.Cos(Mathf.PI / 9);
+    private float _sin20 = Mathf.Sin(Mathf.PI / 9);
+    private float _cos340 = Mathf.Cos(17 * Mathf.PI / 9);
+    private float _sin340 = Mathf.Sin(17 * Mathf.PI / 9);
     /// <summary>
     /// Twice the robot's step speed, to make up for smaller ray ranges.
     /// </summary>
@@ -44,7 +42,6 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     {
          base.Start();
          _enemyLayer = LayerMask.NameToLayer("Obstacle");
-        _myTransform2 = transform;
 
         // When no Player tag exists the error is only logged and the target stays null.
         try
@@ -125,11 +122,11 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     /// </summary>
     private float CalculateAngel()
     {
-        float x = _myTransform2.position.x - _targetTransform.position.x;
-        float y = _myTransform2.position.y - _targetTransform.position.y;
+        float x = _myTransform.position.x - _targetTransform.position.x;
+        float y = _myTransform.position.y - _targetTransform.position.y;
         // Equal y values give +/-90 degrees; identical positions give NaN.
         float result = Mathf.Atan(x / y) * 180.0f / Mathf.PI;
-        if (_myTransform2.position.y > _targetTransform.position.y)
+        if (_myTransform.position.y > _targetTransform.position.y)
         {
             result = result + 180;
         }
@@ -153,7 +150,7 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     {
         // Moves along -up, the opposite of the robot and tank, so the model faces down its local y
         // axis.
-        _myTransform2.Translate(-Vector3.up * Time.smoothDeltaTime * _speed * _move);
+        _myTransform.Translate(-Vector3.up * Time.smoothDeltaTime * _speed * _move);
     }
 
     /// <summary>
@@ -161,16 +158,16 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     /// </summary>
     private void ScanFront()
     {
-        if (!CheckFront(_myTransform2.up))
+        if (!CheckFront(_myTransform.up))
         {
-            Vector3 direction = new Vector3(_myTransform2.up.x * _cos30 - _myTransform2.up.y * _sin30, _myTransform2.up.x * _sin30 + _myTransform2.up.y * _cos30, 0);
+            Vector3 direction = new Vector3(_myTransform.up.x * _cos20 - _myTransform.up.y * _sin20, _myTransform.up.x * _sin20 + _myTransform.up.y * _cos20, 0);
             if (!CheckFront(direction))
             {
-                Vector3 direction2 = new Vector3(_myTransform2.up.x * _cos330 - _myTransform2.up.y * _sin330, _myTransform2.up.x * _sin330 + _myTransform2.up.y * _cos330, 0);
+                Vector3 direction2 = new Vector3(_myTransform.up.x * _cos340 - _myTransform.up.y * _sin340, _myTransform.up.x * _sin340 + _myTransform.up.y * _cos340, 0);
                 if (!CheckFront(direction2))
                 {
                     Move();
-                    if (_myTransform2.position.x < _targetTransform.position.x)
+                    if (_myTransform.position.x < _targetTransform.position.x)
                     {
                         ScanLeft();
                     }
@@ -183,7 +180,7 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
             }
         }
         // Keeps turning away on the side of the target angle that the heading is already on.
-        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform2.localEulerAngles.z) + 1 > 0)
+        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform.localEulerAngles.z) + 1 > 0)
         {
             RotateRight();
         }
@@ -195,9 +192,9 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
 
     private void ScanLeft()
     {
-        Vector3 direction = new Vector3(_myTransform2.right.x * _cos30 - _myTransform2.right.y * _sin30, _myTransform2.right.x * _sin30 + _myTransform2.right.y * _cos30, 0);
-        Vector3 direction2 = new Vector3(_myTransform2.right.x * _cos330 - _myTransform2.right.y * _sin330, _myTransform2.right.x * _sin330 + _myTransform2.right.y * _cos330, 0);
-        if (!CheckLeft(_myTransform2.right) && !CheckLeft(direction) && !CheckLeft(direction2))
+        Vector3 direction = new Vector3(_myTransform.right.x * _cos20 - _myTransform.right.y * _sin20, _myTransform.right.x * _sin20 + _myTransform.right.y * _cos20, 0);
+        Vector3 direction2 = new Vector3(_myTransform.right.x * _cos340 - _myTransform.right.y * _sin340, _myTransform.right.x * _sin340 + _myTransform.right.y * _cos340, 0);
+        if (!CheckLeft(_myTransform.right) && !CheckLeft(direction) && !CheckLeft(direction2))
         {
             RotateLeft();
         }
@@ -206,9 +203,9 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     private void ScanRight()
     {
         // Mirrored rays from -right, for the flank with x at or past the target.
-        Vector3 direction = new Vector3(-_myTransform2.right.x * _cos30 + _myTransform2.right.y * _sin30, -_myTransform2.right.x * _sin30 - _myTransform2.right.y * _cos30, 0);
-        Vector3 direction2 = new Vector3(-_myTransform2.right.x * _cos330 + _myTransform2.right.y * _sin330, -_myTransform2.right.x * _sin330 - _myTransform2.right.y * _cos330, 0);
-        if (!CheckRight((-1) * _myTransform2.right) && !CheckRight(direction) && !CheckRight(direction2))
+        Vector3 direction = new Vector3(-_myTransform.right.x * _cos20 + _myTransform.right.y * _sin20, -_myTransform.right.x * _sin20 - _myTransform.right.y * _cos20, 0);
+        Vector3 direction2 = new Vector3(-_myTransform.right.x * _cos340 + _myTransform.right.y * _sin340, -_myTransform.right.x * _sin340 - _myTransform.right.y * _cos340, 0);
+        if (!CheckRight((-1) * _myTransform.right) && !CheckRight(direction) && !CheckRight(direction2))
         {
             RotateRight();
         }
@@ -217,22 +214,22 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     private void ScanDirectionToTarget()
     {
         RaycastHit hit;
-        Vector3 target = _targetTransform.position - _myTransform2.position; // направление на цель 
+        Vector3 target = _targetTransform.position - _myTransform.position; // направление на цель 
         float distance = target.magnitude;
         // Zero distance gives a NaN direction.
         Vector3 direction = target / distance;
         // The ray is cast along the reversed direction, to match the backward Move, and is 0.15
         // units long.
-        if (Physics.Raycast(_myTransform2.position, new Vector3(-direction.x, -direction.y, 0), out hit, 0.15f, 1 << _enemyLayer))
+        if (Physics.Raycast(_myTransform.position, new Vector3(-direction.x, -direction.y, 0), out hit, 0.15f, 1 << _enemyLayer))
         {
-            Debug.DrawLine(_myTransform2.position, hit.point, Color.yellow);
+            Debug.DrawLine(_myTransform.position, hit.point, Color.yellow);
             ScanFront();
             return;
         }
         float angle = CalculateAngel();
         // Snaps straight to the target heading each frame, with no gradual turn as the robot and
         // tank have.
-        _myTransform2.localEulerAngles = new Vector3(0, 0, angle);
+        _myTransform.localEulerAngles = new Vector3(0, 0, angle);
         Move();
         
     }
@@ -278,11 +275,11 @@ public class EnemySoldierTestBehaviour : EnemySoldierBehaviour
     /// </summary>
     private void RotateLeft()
     {
-        _myTransform2.localEulerAngles -= new Vector3(0, 0, 1);
+        _myTransform.localEulerAngles -= new Vector3(0, 0, 1);
     }
 
     private void RotateRight()
     {
-        _myTransform2.localEulerAngles += new Vector3(0, 0, 1);
+        _myTransform.localEulerAngles += new Vector3(0, 0, 1);
     }
 }

@@ -5,10 +5,8 @@ using UnityEngine;
 /// </summary>
 public class EnemyTankBehaviour : EnemyVehicleBehaviour
 {
-    #region camera fields
+    #region steering fields
     
-    private Transform _myTransform2;
-
     [SerializeField]
     private Transform _targetTransform;
 
@@ -26,10 +24,10 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
     /// <summary>
     /// PI/9 is 20 degrees, and 17*PI/9 is 340 degrees, or -20 degrees.
     /// </summary>
-    private float _cos30 = Mathf.Cos(Mathf.PI / 9);
-    private float _sin30 = Mathf.Sin(Mathf.PI / 9);
-    private float _cos330 = Mathf.Cos(17 * Mathf.PI / 9);
-    private float _sin330 = Mathf.Sin(17 * Mathf.PI / 9);
+    private float _cos20 = Mathf.Cos(Mathf.PI / 9);
+    private float _sin20 = Mathf.Sin(Mathf.PI / 9);
+    private float _cos340 = Mathf.Cos(17 * Mathf.PI / 9);
+    private float _sin340 = Mathf.Sin(17 * Mathf.PI / 9);
     private float _speed = 0.1f;
     private int _move = 1;
     
@@ -38,7 +36,6 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
      void Start()
     {
          _enemyLayer = LayerMask.NameToLayer("Obstacle");
-        _myTransform2 = transform;
 
         // A missing Player tag is only logged, leaving the target null until SetTarget.
         try
@@ -111,10 +108,10 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
     /// </summary>
     private float CalculateAngel()
     {
-        float x = _myTransform2.position.x - _targetTransform.position.x;
-        float y = _myTransform2.position.y - _targetTransform.position.y;
+        float x = _myTransform.position.x - _targetTransform.position.x;
+        float y = _myTransform.position.y - _targetTransform.position.y;
         float result = Mathf.Atan(x / y) * 180.0f / Mathf.PI;
-        if (_myTransform2.position.y > _targetTransform.position.y)
+        if (_myTransform.position.y > _targetTransform.position.y)
         {
             result = result + 180;
         }
@@ -137,21 +134,21 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
     
     private void Move()
     {
-        _myTransform2.Translate(Vector3.up * Time.smoothDeltaTime * _speed * _move);
+        _myTransform.Translate(Vector3.up * Time.smoothDeltaTime * _speed * _move);
     }
 
     private void ScanFront()
     {
-        if (!CheckFront(_myTransform2.up))
+        if (!CheckFront(_myTransform.up))
         {
-            Vector3 direction = new Vector3(_myTransform2.up.x * _cos30 - _myTransform2.up.y * _sin30, _myTransform2.up.x * _sin30 + _myTransform2.up.y * _cos30, 0);
+            Vector3 direction = new Vector3(_myTransform.up.x * _cos20 - _myTransform.up.y * _sin20, _myTransform.up.x * _sin20 + _myTransform.up.y * _cos20, 0);
             if (!CheckFront(direction))
             {
-                Vector3 direction2 = new Vector3(_myTransform2.up.x * _cos330 - _myTransform2.up.y * _sin330, _myTransform2.up.x * _sin330 + _myTransform2.up.y * _cos330, 0);
+                Vector3 direction2 = new Vector3(_myTransform.up.x * _cos340 - _myTransform.up.y * _sin340, _myTransform.up.x * _sin340 + _myTransform.up.y * _cos340, 0);
                 if (!CheckFront(direction2))
                 {
                     Move();
-                    if (_myTransform2.position.x < _targetTransform.position.x)
+                    if (_myTransform.position.x < _targetTransform.position.x)
                     {
                         ScanLeft();
                     }
@@ -164,7 +161,7 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
             }
         }
         // Keeps turning away on the side of the target angle that the heading is already on.
-        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform2.localEulerAngles.z) + 1 > 0)
+        if (Mathf.DeltaAngle(CalculateAngel(), _myTransform.localEulerAngles.z) + 1 > 0)
         {
             RotateRight();
         }
@@ -176,9 +173,9 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
 
     private void ScanLeft()
     {
-        Vector3 direction = new Vector3(_myTransform2.right.x * _cos30 - _myTransform2.right.y * _sin30, _myTransform2.right.x * _sin30 + _myTransform2.right.y * _cos30, 0);
-        Vector3 direction2 = new Vector3(_myTransform2.right.x * _cos330 - _myTransform2.right.y * _sin330, _myTransform2.right.x * _sin330 + _myTransform2.right.y * _cos330, 0);
-        if (!CheckLeft(_myTransform2.right) && !CheckLeft(direction) && !CheckLeft(direction2))
+        Vector3 direction = new Vector3(_myTransform.right.x * _cos20 - _myTransform.right.y * _sin20, _myTransform.right.x * _sin20 + _myTransform.right.y * _cos20, 0);
+        Vector3 direction2 = new Vector3(_myTransform.right.x * _cos340 - _myTransform.right.y * _sin340, _myTransform.right.x * _sin340 + _myTransform.right.y * _cos340, 0);
+        if (!CheckLeft(_myTransform.right) && !CheckLeft(direction) && !CheckLeft(direction2))
         {
 
             RotateLeft();
@@ -187,9 +184,9 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
 
     private void ScanRight()
     {
-        Vector3 direction = new Vector3(-_myTransform2.right.x * _cos30 + _myTransform2.right.y * _sin30, -_myTransform2.right.x * _sin30 - _myTransform2.right.y * _cos30, 0);
-        Vector3 direction2 = new Vector3(-_myTransform2.right.x * _cos330 + _myTransform2.right.y * _sin330, -_myTransform2.right.x * _sin330 - _myTransform2.right.y * _cos330, 0);
-        if (!CheckRight((-1) * _myTransform2.right) && !CheckRight(direction) && !CheckRight(direction2))
+        Vector3 direction = new Vector3(-_myTransform.right.x * _cos20 + _myTransform.right.y * _sin20, -_myTransform.right.x * _sin20 - _myTransform.right.y * _cos20, 0);
+        Vector3 direction2 = new Vector3(-_myTransform.right.x * _cos340 + _myTransform.right.y * _sin340, -_myTransform.right.x * _sin340 - _myTransform.right.y * _cos340, 0);
+        if (!CheckRight((-1) * _myTransform.right) && !CheckRight(direction) && !CheckRight(direction2))
         {
 
             RotateRight();
@@ -199,11 +196,11 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
     private void ScanDirectionToTarget()
     {
         RaycastHit hit;
-        Vector3 target = _targetTransform.position - _myTransform2.position; // направление на цель 
+        Vector3 target = _targetTransform.position - _myTransform.position; // направление на цель 
         float distance = target.magnitude;
         Vector3 direction = target / distance;
         // An Obstacle-layer hit within 0.2 units toward the target switches to avoidance.
-        if (Physics.Raycast(_myTransform2.position, direction, out hit, 0.2f, 1 << _enemyLayer))
+        if (Physics.Raycast(_myTransform.position, direction, out hit, 0.2f, 1 << _enemyLayer))
         {
             ScanFront();
             return;
@@ -211,11 +208,11 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
         float angle = CalculateAngel();
 
         // Snaps to the heading within a 0.5-degree band; otherwise turns 1 degree per frame.
-        if (!(_myTransform2.localEulerAngles.z >= (angle - 0.5f) && _myTransform2.localEulerAngles.z <= (angle + 0.5f)))
+        if (!(_myTransform.localEulerAngles.z >= (angle - 0.5f) && _myTransform.localEulerAngles.z <= (angle + 0.5f)))
         {
 
             // Turns the short way round from the current heading toward the angle.
-            if (Mathf.DeltaAngle(angle, _myTransform2.localEulerAngles.z) <= 0)
+            if (Mathf.DeltaAngle(angle, _myTransform.localEulerAngles.z) <= 0)
             {
                 RotateRight();
             }
@@ -227,7 +224,7 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
         }
         else
         {
-            _myTransform2.localEulerAngles = new Vector3(0, 0, angle);
+            _myTransform.localEulerAngles = new Vector3(0, 0, angle);
         }
 
         Move();
@@ -271,12 +268,12 @@ public class EnemyTankBehaviour : EnemyVehicleBehaviour
 
     private void RotateLeft()
     {
-        _myTransform2.localEulerAngles -= new Vector3(0, 0, 1);
+        _myTransform.localEulerAngles -= new Vector3(0, 0, 1);
     }
 
     private void RotateRight()
     {
-        _myTransform2.localEulerAngles += new Vector3(0, 0, 1);
+        _myTransform.localEulerAngles += new Vector3(0, 0, 1);
     }
     public override void destroy()
     {
