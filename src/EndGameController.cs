@@ -15,8 +15,7 @@ public class EndGameController : MonoBehaviour
 
 	public Texture LoadAvatar (string path)
 	{
-		Texture o = Resources.Load ("avatars/" + path) as Texture;
-		return o;
+		return Resources.Load ("avatars/" + path) as Texture;
 	}
 
 }

@@ -12,8 +12,7 @@ public class GameFactory : BaseBehaviour {
     {
         // The prefab is found by index: index 3 loads "prefabs/units/tanks/tank3". It returns null
         // when that prefab does not exist.
-        GameObject result = Resources.Load("prefabs/units/tanks/tank" + index) as GameObject;
-        return result;
+        return Resources.Load("prefabs/units/tanks/tank" + index) as GameObject;
     }
 
     public override void dealloc()

@@ -68,7 +68,7 @@ public class ScrollObject : MonoBehaviour {
             _moveBlock.Translate(Vector3.up / 3f * 0.01f);
 		}
 		// Subtracting the negated y adds it, so the block moves with the pointer's vertical drag.
-		_moveBlock.position -= new Vector3(0f, -1 * this.touchDelta.y, 0f);
+		_moveBlock.position -= new Vector3(0f, -this.touchDelta.y, 0f);
 
         // Once the block goes above maxY, Update stops and ScrollEnd fires exactly once.
         if (_moveBlock.localPosition.y > maxY)

@@ -208,7 +208,6 @@ public class UIController : MonoBehaviour
     
     public Texture LoadAvatar(string path)
     {
-        Texture avatar = Resources.Load("avatars/" + path) as Texture;
-        return avatar;
+        return Resources.Load("avatars/" + path) as Texture;
     }
 }

@@ -76,12 +76,11 @@ namespace com.torvazo.game.units.tanks
 
         private void ConvertRotation()
         {
-            // Converts the hull's z angle to radians (0.017453292 is pi/180), mirrored and offset
-            // by 50 degrees. For example, z = 50 gives 0 and z = 140 gives -90 degrees, about
-            // -1.571.
-            float colvalue = (-1 * _myTransform.localEulerAngles.z + 50) * 0.017453292f * 1;
-            trailTank.startRotation = colvalue;
-            trailTank2.startRotation = colvalue;
+            // Converts the hull's z angle to radians, mirrored and offset by 50 degrees. For
+            // example, z = 50 gives 0 and z = 140 gives -90 degrees, about -1.571.
+            float rotation = (50 - _myTransform.localEulerAngles.z) * Mathf.Deg2Rad;
+            trailTank.startRotation = rotation;
+            trailTank2.startRotation = rotation;
         }
 
         public void playMoveAnimation()
