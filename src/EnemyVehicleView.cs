@@ -64,15 +64,15 @@ public class EnemyVehicleView
 	/// </summary>
 	public void playMoveAnimation()
 	{
-		foreach(Transform _trr in cats.transform) {
-			if(_trr.GetComponent<tk2dAnimatedSprite>() != null) {
-				_trr.GetComponent<tk2dAnimatedSprite>().Play();
+		foreach(Transform t in cats.transform) {
+			if(t.GetComponent<tk2dAnimatedSprite>() != null) {
+				t.GetComponent<tk2dAnimatedSprite>().Play();
 			}
 		}
 		
-		foreach(Transform _trr in catsParticles.transform) {
-			if(_trr.particleSystem != null) {
-				_trr.particleSystem.enableEmission = true;
+		foreach(Transform t in catsParticles.transform) {
+			if(t.particleSystem != null) {
+				t.particleSystem.enableEmission = true;
 			}
 		}
 	}
@@ -80,15 +80,15 @@ public class EnemyVehicleView
 	public void stopMoveAnimation()
 	{
 		
-		foreach(Transform _trr in cats.transform) {
-			if(_trr.GetComponent<tk2dAnimatedSprite>() != null) {
-				_trr.GetComponent<tk2dAnimatedSprite>().Stop();
+		foreach(Transform t in cats.transform) {
+			if(t.GetComponent<tk2dAnimatedSprite>() != null) {
+				t.GetComponent<tk2dAnimatedSprite>().Stop();
 			}
 		}
 		
-		foreach(Transform _trr in catsParticles.transform) {
-			if(_trr.particleSystem != null) {
-				_trr.particleSystem.enableEmission = false;
+		foreach(Transform t in catsParticles.transform) {
+			if(t.particleSystem != null) {
+				t.particleSystem.enableEmission = false;
 			}
 		}
 	}

@@ -39,44 +39,44 @@ namespace com.torvazo.domain.level
 			{
 				case LevelType.eJungle:
 				{
-						loadJungleLevel(levelIndex);
+						loadLevelFiles(levelIndex);
 						GameFacade.globalValues.bossIndex = 1 ;
 						break;
 				}
 				case LevelType.eDesert:
 				{
-					loadJungleLevel(levelIndex + 10 );
+					loadLevelFiles(levelIndex + 10 );
 					GameFacade.globalValues.bossIndex = 2;
 					break;
 				}
 			
 				case LevelType.eSnow:
 				{
-					loadJungleLevel(levelIndex + 20 );
+					loadLevelFiles(levelIndex + 20 );
 					GameFacade.globalValues.bossIndex = 3;
 					break;
 				}
 				case LevelType.eCity:
 				{
-					loadJungleLevel(levelIndex + 30 );
+					loadLevelFiles(levelIndex + 30 );
 					GameFacade.globalValues.bossIndex = 4;
 					break;
 				}
 				case LevelType.eWarZone:
 				{
-					loadJungleLevel(levelIndex + 40 );
+					loadLevelFiles(levelIndex + 40 );
 					GameFacade.globalValues.bossIndex = 5;
 					break;
 				}
 				case LevelType.eSpace:
 				{
-					loadJungleLevel(levelIndex + 50 );
+					loadLevelFiles(levelIndex + 50 );
 					GameFacade.globalValues.bossIndex = 6;
 					break;
 				}
 				case LevelType.eMars:
 				{
-					loadJungleLevel(levelIndex + 60 );
+					loadLevelFiles(levelIndex + 60 );
 					// On Mars the boss index follows the level number instead of being fixed, for
 					// example level 2 sets it to 6. Types not listed here leave levelInfo empty.
 					GameFacade.globalValues.bossIndex = levelIndex + 4;
@@ -87,10 +87,9 @@ namespace com.torvazo.domain.level
 		}
 		
 		/// <summary>
-		/// Used for every level type, not only the jungle. The field is parsed before the
-		/// obstacles.
+		/// The field is parsed before the obstacles.
 		/// </summary>
-		private void loadJungleLevel(int levelIndex) 
+		private void loadLevelFiles(int levelIndex) 
 		{
 			loadField(levelIndex); 
 			loadObstacles(levelIndex); 
